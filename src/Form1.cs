@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Text;
 using System.IO;
 using Microsoft.Ink;
+using Cursor = System.Windows.Forms.Cursor;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Net;
 using System.Net.Sockets;
@@ -1884,14 +1885,14 @@ namespace SimpleNotesAndScreenshots
                     for (int i = 1; i <= onePPT.Slides.Count; i++)
                     {
                         // Add Slide to the document
-                        Image currImage = new Bitmap(tempPathSpec + @"\Slide" + i + ".jpg");
+                        Image currImage = new Bitmap(tempPathSpec + Path.DirectorySeparatorChar + "Slide" + i + ".jpg");
                         MemoryStream currMem = new MemoryStream();
                         currImage.Save(currMem, ImageFormat.Jpeg);
                         appendPageWith(currMem.ToArray(), false);
                         currImage.Dispose();
 
                         // Delete the temp JPG after conversion
-                        File.Delete(tempPathSpec + @"\Slide" + i + ".jpg");
+                        File.Delete(tempPathSpec + Path.DirectorySeparatorChar + "Slide" + i + ".jpg");
 
                         if (i == 1)
                         {
