@@ -806,6 +806,8 @@ namespace SimpleNotesAndScreenshots
             this.notePad.TabIndex = 0;
             this.notePad.Text = "";
             this.notePad.KeyDown += new System.Windows.Forms.KeyEventHandler(this.notePad_KeyDown);
+            // Mono's ContainerControl.ProcessDialogKey takes Alt+Left/Right as focus moves before KeyDown: mark them input keys
+            this.notePad.PreviewKeyDown += delegate(object s, PreviewKeyDownEventArgs e) { if (e.Alt && (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)) e.IsInputKey = true; };
             this.notePad.TextChanged += new System.EventHandler(this.notePad_TextChanged);
             // 
             // splitter
@@ -1763,6 +1765,11 @@ namespace SimpleNotesAndScreenshots
                 {
                     MessageBox.Show(this, "For some reason, you attempted to open a Non-BIRD file.", this.Text + ": Non-BIRD file...");
                     menuFileNew_Click(this, new EventArgs());
+                    // the new document stays untitled: not bound to the non-BIRD file, nor given the last document's alignment
+                    stream.Close();
+                    statusBar1.Panels[0].Text = holdStatus;
+                    Cursor.Current = holdCursor;
+                    return;
                 }
             }
             
@@ -2016,8 +2023,13 @@ namespace SimpleNotesAndScreenshots
             notePad.Focus();
         }
 
+        private bool exiting; // Application.Exit raises Closing (since .NET 2.0, and in Mono): that nested call must not ask again
+
         private void menuFileExit_Click(object sender, System.EventArgs e)
         {
+            if (exiting)
+                return;
+            exiting = true;
             if (dirty)
             {
                 DialogResult result = MessageBox.Show(this, "Save before exiting?", this.Text + ": Save?", MessageBoxButtons.YesNoCancel);
@@ -2047,6 +2059,7 @@ namespace SimpleNotesAndScreenshots
                 Application.Exit();
             }
 
+            exiting = false;
             notePad.Focus();
         }
 

@@ -22,6 +22,9 @@ namespace SimpleNotesAndScreenshots.Tests
 		{
 			// Form1 loads its cursor and prefs beside the running exe, which under the test host is the host's
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pencil.cur"), Path.Combine(Application.StartupPath, "Pencil.cur"), true);
+			// Mono's file dialogs open in the last folder used (kept in ~/.mono/mwf_config), else in ~/Desktop, and stop on a
+			// message box when that is missing (a test's temporary folder is gone by the next run)
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
 			answerer.Interval = 100;
 			answerer.Tick += delegate
 			{
@@ -29,11 +32,23 @@ namespace SimpleNotesAndScreenshots.Tests
 					if (f.Modal && f.Visible && f != answered && answers.Count > 0)
 					{
 						answered = f;
+						f.VisibleChanged += Hidden;
 						Titles.Add(f.Text);
 						answers.Dequeue()(f);
 						return;
 					}
 			};
+		}
+
+		// a dialog shown again (a file dialog reuses its form) is a new one to answer
+		static void Hidden(object sender, EventArgs e)
+		{
+			Form f = (Form)sender;
+			if (f.Visible)
+				return;
+			f.VisibleChanged -= Hidden;
+			if (answered == f)
+				answered = null;
 		}
 
 		public static string PrefsFile { get { return Path.Combine(Application.StartupPath, "prefs." + Environment.UserName); } }
@@ -74,7 +89,11 @@ namespace SimpleNotesAndScreenshots.Tests
 			return f =>
 			{
 				Get<ComboBox>(dialog, "fileNameComboBox").Text = text;
-				Get<Button>(dialog, "openSaveButton").PerformClick();
+				// Mono's file view makes image thumbnails on a thread that deadlocks with a click while it works,
+				// so press the button a moment later, as a user would
+				Timer later = new Timer { Interval = 500 };
+				later.Tick += delegate { later.Dispose(); Get<Button>(dialog, "openSaveButton").PerformClick(); };
+				later.Start();
 			};
 		}
 
@@ -103,12 +122,20 @@ namespace SimpleNotesAndScreenshots.Tests
 
 		public static T Get<T>(object o, string name)
 		{
-			return (T)o.GetType().GetField(name, Any).GetValue(o);
+			return (T)Field(o, name).GetValue(o);
 		}
 
 		public static void Set(object o, string name, object value)
 		{
-			o.GetType().GetField(name, Any).SetValue(o, value);
+			Field(o, name).SetValue(o, value);
+		}
+
+		// private fields of base classes too (a file dialog's controls are FileDialog's)
+		static FieldInfo Field(object o, string name)
+		{
+			for (Type t = o.GetType(); ; t = t.BaseType)
+				if (t.GetField(name, Any) != null || t.BaseType == null)
+					return t.GetField(name, Any);
 		}
 
 		public static object Call(object o, string name, params object[] args)
