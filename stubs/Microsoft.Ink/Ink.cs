@@ -129,8 +129,6 @@ namespace Microsoft.Ink
 		public CursorButtons Buttons = new CursorButtons();
 		public bool Inverted;
 
-		public Cursor() : this(false, false) { }
-
 		internal Cursor(bool tip, bool barrel)
 		{
 			Buttons.list.Add(new CursorButton { Name = "Tip", State = tip ? CursorButtonState.Down : CursorButtonState.Up });
