@@ -1764,6 +1764,7 @@ namespace SimpleNotesAndScreenshots
                 catch (Exception)
                 {
                     MessageBox.Show(this, "For some reason, you attempted to open a Non-BIRD file.", this.Text + ": Non-BIRD file...");
+                    dirty = false; // flushed, and the user has answered already
                     menuFileNew_Click(this, new EventArgs());
                     // the new document stays untitled: not bound to the non-BIRD file, nor given the last document's alignment
                     stream.Close();
@@ -1842,6 +1843,8 @@ namespace SimpleNotesAndScreenshots
                 else if (result == DialogResult.Cancel)
                 {
                     notePad.Focus();
+                    statusBar1.Panels[0].Text = holdStatus;
+                    Cursor.Current = holdCursor;
                     return;
                 }
             }
@@ -1853,6 +1856,8 @@ namespace SimpleNotesAndScreenshots
                 {
                     // Starting conversion...
                     emptyTheDocumentBuffer();
+                    statusBar1.Panels[2].Text = savePath = "";
+                    this.Text = appTitleText;
                     Cursor.Current = Cursors.WaitCursor;
 
                     PowerPoint._Application powerPoint = new PowerPoint.ApplicationClass();

@@ -145,9 +145,13 @@ namespace SimpleNotesAndScreenshots.Tests
 
 			string bad = Path.Combine(dir, "bad.snt");
 			File.WriteAllText(bad, "not a notes file");
-			Ui.Answer(Ui.Pick(Ui.Get<FileDialog>(form, "openFileDialog1"), bad), Ui.Press("OK"));
+			Type("changed");
+			int asked = Ui.Titles.Count;
+			Ui.Answer(Ui.Press("No"), Ui.Pick(Ui.Get<FileDialog>(form, "openFileDialog1"), bad), Ui.Press("OK"), Ui.Press("Cancel"));   // the Cancel only for a second Save?
 			Ui.Click(form, "menuFileOpen");
+			Assert.Equal(asked + 3, Ui.Titles.Count);   // Save?, the file, the message: no second Save?
 			Assert.Equal(App + ": old.snt   : Non-BIRD file...", Ui.Titles[Ui.Titles.Count - 1]);
+			Assert.False(Dirty);
 			Assert.Equal("Page 1 of 1", Page);
 			Assert.Equal("", Ui.Notes(form));
 			Assert.Null(Doc.getScreenBYTES(0));

@@ -56,8 +56,17 @@ namespace SimpleNotesAndScreenshots.Tests
 				soffice.WaitForExit();
 			Assert.True(File.Exists(Path.Combine(dir, "slides.ppt")), "soffice made no slides.ppt");
 
+			Ui.Answer(Ui.Pick(Ui.Get<FileDialog>(form, "saveFileDialog1"), Path.Combine(dir, "orig.snt")));
+			Ui.Click(form, "menuFileSave");
+			Assert.Equal("orig.snt   ", Ui.Status(form, 2));
+
 			Import(Path.Combine(dir, "slides.ppt"));
 			Assert.Equal("Page 1 of 2", Ui.Status(form, 1));
+			// untitled, so Save asks (proposing the presentation's name) and does not write over orig.snt
+			Assert.Equal("", Ui.Get<string>(form, "savePath"));
+			Assert.Equal("", Ui.Status(form, 2));
+			Assert.Equal("BIRD Notes And Screenshots", form.Text);
+			Assert.Equal(Path.Combine(dir, "slides"), Ui.Get<FileDialog>(form, "saveFileDialog1").FileName);
 			NotesSerializationObjectV2 doc = Ui.Get<NotesSerializationObjectV2>(form, "NSO");
 			Assert.Equal(2, doc.getSize());
 			for (int i = 0; i < 2; i++)
@@ -78,11 +87,19 @@ namespace SimpleNotesAndScreenshots.Tests
 			Ui.Click(form, "menuDocumentAppendBlank");
 			Assert.Equal("Page 2 of 2", Ui.Status(form, 1));
 
+			string status = Ui.Status(form, 0);
+			Cursor cursor = Cursor.Current;
+			Ui.Answer(Ui.Press("Cancel"));
+			Ui.Click(form, "menuFileImport");
+			Assert.Equal("Page 2 of 2", Ui.Status(form, 1));
+			Assert.Equal(status, Ui.Status(form, 0));   // status and cursor as before
+			Assert.Same(cursor, Cursor.Current);
+
 			Ui.Answer(Ui.Press("No"));
 			Import(junk, Ui.Press("OK"));
-			Assert.EndsWith(": Save?", Ui.Titles[0]);
-			Assert.EndsWith(": PowerPoint not installed...", Ui.Titles[2]);
-			Assert.Equal(3, Ui.Titles.Count);
+			Assert.EndsWith(": Save?", Ui.Titles[1]);
+			Assert.EndsWith(": PowerPoint not installed...", Ui.Titles[3]);
+			Assert.Equal(4, Ui.Titles.Count);
 			Assert.Equal("Page 1 of 1", Ui.Status(form, 1));
 			Assert.Null(Ui.Get<NotesSerializationObjectV2>(form, "NSO").getScreenIMAGE(0));
 		}
