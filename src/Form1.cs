@@ -315,8 +315,11 @@ namespace SimpleNotesAndScreenshots
 
         private void Form1_Load(object sender, System.EventArgs e)
         {
-            PixelsPerMM = (Single)(base.CreateGraphics().DpiX / 25.4);
-            DPIcorrection = 96.0f / base.CreateGraphics().DpiX; // Assume 96 DPI "base"
+            using (Graphics screen = base.CreateGraphics())
+            {
+                PixelsPerMM = (Single)(screen.DpiX / 25.4);
+                DPIcorrection = 96.0f / screen.DpiX; // Assume 96 DPI "base"
+            }
 
             statusPart1.Top = statusPart1.Left = 0;
             statusPart1.Width = statusPanel.Width;
@@ -1378,6 +1381,7 @@ namespace SimpleNotesAndScreenshots
                 int top;
                 int left;
                 float zoomConstraint;
+                Image lastScaled = inkPicture1.Image; // replaced below
                 if(currentScreenshot != null)
                 {
                     Single scaleConstraintY = (Single)(inkPicture1.Height - splitter.Height) / currentScreenshot.Height;
@@ -1415,6 +1419,8 @@ namespace SimpleNotesAndScreenshots
                     left = 0;
                     top = 0;
                 }
+                if (lastScaled != null)
+                    lastScaled.Dispose();
 
                 System.Drawing.Drawing2D.Matrix viewTransform = new System.Drawing.Drawing2D.Matrix();
                 viewTransform.Translate(left * 100 / PixelsPerMM, top * 100 / PixelsPerMM);
@@ -1544,7 +1550,7 @@ namespace SimpleNotesAndScreenshots
                 {
                     string blah = strArr[0]; // skip B
                     prefsInkThickness = Single.Parse(strArr[1]);
-                    prefsHighlightThickness =Int32.Parse(strArr[2]);
+                    prefsHighlightThickness =Single.Parse(strArr[2]);
                     inkPicture1.BackColor = panel1.BackColor = Color.FromArgb(Int32.Parse(strArr[3]));
                     prefsScreenAlign = Int32.Parse(strArr[4]); // Screen Motion
                     this.defaultScreenAlign = prefsScreenAlign;
@@ -1698,9 +1704,11 @@ namespace SimpleNotesAndScreenshots
                 DialogResult result = MessageBox.Show(this, "Save before switching documents?", this.Text + ": Save?", MessageBoxButtons.YesNoCancel);
                 if (result == DialogResult.Yes)
                 {
-                    this.menuFileSave_Click(sender, e);
+                    bool saved = this.menuFileSaveHelper(sender, e);
                     statusBar1.Panels[0].Text = holdStatus;
                     Cursor.Current = holdCursor;
+                    if (!saved)
+                        return; // the save was cancelled: keep the document
                 }
                 else if (result == DialogResult.Cancel)
                 {
@@ -1729,6 +1737,7 @@ namespace SimpleNotesAndScreenshots
             
             Stream stream = File.Open(filename+".snt", FileMode.Open);
             BinaryFormatter bFormatter = new BinaryFormatter();
+            bFormatter.Binder = new NotesSerializationObjectV2(); // reads the notes types alone
             try
             {
                 NSO = (NotesSerializationObjectV2)bFormatter.Deserialize(stream);
@@ -1800,9 +1809,11 @@ namespace SimpleNotesAndScreenshots
                 DialogResult result = MessageBox.Show(this, "Save before switching documents?", this.Text + ": Save?", MessageBoxButtons.YesNoCancel);
                 if (result == DialogResult.Yes)
                 {
-                    this.menuFileSave_Click(sender, e);
+                    bool saved = this.menuFileSaveHelper(sender, e);
                     statusBar1.Panels[0].Text = holdStatus;
                     Cursor.Current = holdCursor;
+                    if (!saved)
+                        return; // the save was cancelled: keep the document
                 }
                 else if (result == DialogResult.Cancel)
                 {
@@ -1836,9 +1847,11 @@ namespace SimpleNotesAndScreenshots
                 result = MessageBox.Show(this, "Save before switching documents?", this.Text + ": Save?", MessageBoxButtons.YesNoCancel);
                 if (result == DialogResult.Yes)
                 {
-                    this.menuFileSave_Click(sender, e);
+                    bool saved = this.menuFileSaveHelper(sender, e);
                     statusBar1.Panels[0].Text = holdStatus;
                     Cursor.Current = holdCursor;
+                    if (!saved)
+                        return; // the save was cancelled: keep the document
                 }
                 else if (result == DialogResult.Cancel)
                 {
@@ -1896,6 +1909,11 @@ namespace SimpleNotesAndScreenshots
                     // Add new pages
                     for (int i = 1; i <= onePPT.Slides.Count; i++)
                     {
+                        if (this.lastPage == (currPageMax - 1))
+                        {
+                            MessageBox.Show(this, "No more pages may be added to this document.  This version only allows up to " + currPageMax + " pages.", this.Text + ": Page Limit Reached");
+                            break;
+                        }
                         // Add Slide to the document
                         Image currImage = new Bitmap(tempPathSpec + Path.DirectorySeparatorChar + "Slide" + i + ".jpg");
                         MemoryStream currMem = new MemoryStream();
@@ -1919,8 +1937,8 @@ namespace SimpleNotesAndScreenshots
                         }
                     }
 
-                    // Remove the temporary directory--or rather, make the directory be empty first
-                    Directory.Delete(tempPathSpec);
+                    // Remove the temporary directory, with the slides left past the page limit
+                    Directory.Delete(tempPathSpec, true);
 
                     // Detach from PPT
                     onePPT.Close();
@@ -1931,11 +1949,11 @@ namespace SimpleNotesAndScreenshots
                     currPage = -1;
                     gotoPage(0);
                 }
-                catch (Exception)
+                catch (Exception importError)
                 {
                     menuFileNew_Click(this, new EventArgs());
 
-                    MessageBox.Show(this, "You need to have PowerPoint 2000 or later installed to use this feature.", this.Text + ": PowerPoint not installed...");
+                    MessageBox.Show(this, importError.Message + " You need to have PowerPoint 2000 or later installed to use this feature.", this.Text + ": PowerPoint not installed...");
                 }
             }
 
@@ -1997,8 +2015,14 @@ namespace SimpleNotesAndScreenshots
 
         private void menuFileSaveAs_Click(object sender, System.EventArgs e)
         {
+            String holdSavePath = savePath, holdFileText = statusBar1.Panels[2].Text;
             statusBar1.Panels[2].Text = savePath = "";
-            menuFileSaveHelper(sender, e);
+            if (!menuFileSaveHelper(sender, e))
+            {
+                // cancelled: the document keeps its file
+                savePath = holdSavePath;
+                statusBar1.Panels[2].Text = holdFileText;
+            }
 
             this.Text = "BIRD Notes And Screenshots: " + statusBar1.Panels[2].Text;
         }
@@ -2087,8 +2111,11 @@ namespace SimpleNotesAndScreenshots
                 beaconFinder.Bind(endPoint);
                 beaconFinder.ReceiveFrom(buffer, ref ep);
 
-                serverIPList.Add(((IPEndPoint)ep).Address.ToString()); // IP@
-                serverPortDescriptionList.Add(buffer); // Port# + Description
+                if (Array.IndexOf(buffer, (byte)',') != -1) // a beacon is "Port#,Description": pass by other packets
+                {
+                    serverIPList.Add(((IPEndPoint)ep).Address.ToString()); // IP@
+                    serverPortDescriptionList.Add(buffer); // Port# + Description
+                }
 
                 beaconFinder.Close(); // To have new beacons reach (persistent connections don't!)
             }
@@ -2303,6 +2330,11 @@ namespace SimpleNotesAndScreenshots
 
                 for (int i = 0; i < openFileDialog2.FileNames.Length; i++)
                 {
+                    if (this.lastPage == (currPageMax - 1))
+                    {
+                        MessageBox.Show(this, "No more pages may be added to this document.  This version only allows up to " + currPageMax + " pages.", this.Text + ": Page Limit Reached");
+                        break;
+                    }
                     // Add the file as image!
                     Image currImage = new Bitmap(openFileDialog2.FileNames[i]);
                     MemoryStream currMem = new MemoryStream();
@@ -2315,7 +2347,7 @@ namespace SimpleNotesAndScreenshots
                 }
 
                 // Go to the first of the appended pages
-                if (openFileDialog2.FileNames.Length > 0)
+                if (this.lastPage > origLastPage)
                     gotoPage(origLastPage + 1);
             }
         }
@@ -2419,6 +2451,11 @@ namespace SimpleNotesAndScreenshots
 
                 for (int i = 0; i < openFileDialog2.FileNames.Length; i++)
                 {
+                    if (this.lastPage == (currPageMax - 1))
+                    {
+                        MessageBox.Show(this, "No more pages may be added to this document.  This version only allows up to " + currPageMax + " pages.", this.Text + ": Page Limit Reached");
+                        break;
+                    }
                     // Add the file as image!
                     Image currImage = new Bitmap(openFileDialog2.FileNames[i]);
                     MemoryStream currMem = new MemoryStream();
@@ -2431,7 +2468,7 @@ namespace SimpleNotesAndScreenshots
                 }
 
                 // Go to the first of the inserted pages
-                if (openFileDialog2.FileNames.Length > 0)
+                if (this.currPage != origCurrentPage)
                     gotoPage(origCurrentPage + 1);
             }
         }

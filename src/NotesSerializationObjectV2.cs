@@ -22,10 +22,13 @@ namespace SimpleNotesAndScreenshots
 		// <ink as bytes[]>
 		private ArrayList inkNotesArray;
 
-		// needed to serialize across dlls
+		// needed to serialize across dlls; binds only the types that a notes file, of either format, holds
 		public override Type BindToType(string s1, string s2)
 		{
-			return System.Type.GetType(s2);
+			foreach (Type t in new Type[] { typeof(NotesSerializationObjectV2), typeof(NotesSerializationObject), typeof(ArrayList), typeof(Bitmap) })
+				if (t.FullName == s2)
+					return t;
+			throw new SerializationException("Not in a notes file: " + s2);
 		}
 
 		public NotesSerializationObjectV2()

@@ -92,6 +92,11 @@ namespace SimpleNotesAndScreenshots.Tests
 			Assert.Equal("Page 2 of 2", Page);
 			Assert.Equal("two", Ui.Notes(form));
 
+			Ui.Answer(Ui.Press("Yes"), Ui.Press("Cancel"));   // Yes, then the save dialog cancelled: the document stays
+			Ui.Click(form, "menuFileNew");
+			Assert.Equal("Page 2 of 2", Page);
+			Assert.Equal("two", Ui.Notes(form));
+
 			string path = Path.Combine(dir, "new.snt");
 			Ui.Answer(Ui.Press("Yes"), Ui.Pick(Ui.Get<FileDialog>(form, "saveFileDialog1"), path));
 			Ui.Click(form, "menuFileNew");
@@ -104,7 +109,7 @@ namespace SimpleNotesAndScreenshots.Tests
 			Type("changed");
 			Ui.Answer(Ui.Press("No"));
 			Ui.Click(form, "menuFileNew");
-			Assert.Equal(4, Ui.Titles.Count);
+			Assert.Equal(6, Ui.Titles.Count);
 			Assert.Equal("", Ui.Notes(form));
 			Assert.Equal(1, Doc.getSize());
 		}

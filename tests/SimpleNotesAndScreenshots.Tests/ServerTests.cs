@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -99,7 +100,15 @@ namespace SimpleNotesAndScreenshots.Tests
 		public void SearchWithoutBeaconLeavesTheServerNotSet()
 		{
 			Ui.Answer(Ui.Press("OK"), Ui.Press("OK"));
+			Thread other = new Thread(() =>   // packets on the beacon port that are no beacon ("<port>,<description>")
+			{
+				using (UdpClient udp = new UdpClient())
+					for (int i = 0; i < 20; i++, Thread.Sleep(250))
+						udp.Send(new byte[] { (byte)'8' }, 1, "127.0.0.1", 17312);
+			});
+			other.Start();
 			Ui.Click(form, "menuServerFind");
+			other.Join();
 			Ui.Click(form, "menuDocumentAppendScreenshot");
 			Assert.Equal(2, Ui.Titles.Count);
 			Assert.EndsWith(": Server Not Found", Ui.Titles[0]);
