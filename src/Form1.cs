@@ -29,7 +29,7 @@ namespace SimpleNotesAndScreenshots
         private const int currPageMax = 512; // Large document support -- memory purposes (server platform size limits)
 
         private const int inkEraserWidthFactor = 5; // this as the max erase width, since Microsoft.Ink can't erase precisely enough
-        private System.Net.WebClient dNB;
+        private System.Net.WebClient webClient;
         private String screenURL;
 
         private const string appTitleText = "BIRD Notes And Screenshots";
@@ -218,7 +218,7 @@ namespace SimpleNotesAndScreenshots
             InitializeComponent();
 
             loadPrefs();
-            dNB = new WebClient(); // for fetching the screenshot from URL
+            webClient = new WebClient(); // for fetching the screenshot from URL
 
             // Start with focus on the notes
             notePad.Focus();
@@ -1824,8 +1824,8 @@ namespace SimpleNotesAndScreenshots
 
             if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
             {
-                String FinalURL = openFileDialog1.FileName.ToString().Substring(0,openFileDialog1.FileName.Length-4);
-                doOpen(FinalURL);
+                String filename = openFileDialog1.FileName.ToString().Substring(0,openFileDialog1.FileName.Length-4);
+                doOpen(filename);
             }
 
             notePad.Focus();
@@ -2138,7 +2138,7 @@ namespace SimpleNotesAndScreenshots
             Cursor.Current = Cursors.WaitCursor;
             statusBar1.Panels[0].Text = " Searching for server...";
 
-            Thread currentThread = new Thread(new ThreadStart(this.FindServer));
+            Thread searchThread = new Thread(new ThreadStart(this.FindServer));
             Thread progress = new Thread(new ThreadStart(this.progressThreadMethod));
 
             // Center the status panel
@@ -2152,12 +2152,12 @@ namespace SimpleNotesAndScreenshots
             statusPanel.Refresh();
 
             progress.Start();
-            currentThread.Start();
+            searchThread.Start();
 
             // Stop the search thread upon timeout
-            if (!currentThread.Join(howLongToSearch * 1000))
+            if (!searchThread.Join(howLongToSearch * 1000))
             {
-                currentThread.Abort();
+                searchThread.Abort();
                 beaconFinder.Close();
                 progress.Abort();
             }
@@ -2286,13 +2286,13 @@ namespace SimpleNotesAndScreenshots
             {
                 try
                 {
-                    currScreen = dNB.DownloadData(screenURL);
+                    currScreen = webClient.DownloadData(screenURL);
                     appendPageWith(currScreen, true);
                     statusBar1.Panels[0].Text = " Ready";
                 }
-                catch (Exception get)
+                catch (Exception downloadError)
                 {
-                    MessageBox.Show(this, get.Message + " Server Not Available - Either search for, or manually set a new one.", this.Text + ": Server Not Available");
+                    MessageBox.Show(this, downloadError.Message + " Server Not Available - Either search for, or manually set a new one.", this.Text + ": Server Not Available");
                     statusBar1.Panels[0].Text = holdStatus;
                 }
             }
@@ -2389,13 +2389,13 @@ namespace SimpleNotesAndScreenshots
             {
                 try
                 {
-                    currScreen = dNB.DownloadData(screenURL);
+                    currScreen = webClient.DownloadData(screenURL);
                     insertPageWith(currScreen);
                     statusBar1.Panels[0].Text = " Ready";
                 }
-                catch (Exception get)
+                catch (Exception downloadError)
                 {
-                    MessageBox.Show(this, get.Message + " Server Not Available - Either search for, or manually set a new one.", this.Text + ": Server Not Available");
+                    MessageBox.Show(this, downloadError.Message + " Server Not Available - Either search for, or manually set a new one.", this.Text + ": Server Not Available");
                     statusBar1.Panels[0].Text = holdStatus;
                 }
             }
