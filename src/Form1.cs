@@ -294,7 +294,7 @@ namespace SimpleNotesAndScreenshots
             // Figure out path to load for "argv"...should be only 1 parameter off the command line, as far as I know:
             if (argv.Length > 0)
             {
-                initialReadPath = argv[0].ToString();
+                initialReadPath = argv[0];
             }
             else
                 initialReadPath = null;
@@ -1543,12 +1543,11 @@ namespace SimpleNotesAndScreenshots
                 System.IO.FileStream myFile = File.OpenRead(fileName);
                 Byte[] prefsBytes = new Byte[myFile.Length];
                 myFile.Read(prefsBytes,0,(int)myFile.Length);
-                System.String str = System.Text.Encoding.ASCII.GetString(prefsBytes).ToString();
+                System.String str = System.Text.Encoding.ASCII.GetString(prefsBytes);
                 // Format: ['B',A,B,C,D,E]
                 string[] strArr = str.Split(",".ToCharArray());// This splits command from params for now
                 try
                 {
-                    string blah = strArr[0]; // skip B
                     prefsInkThickness = Single.Parse(strArr[1]);
                     prefsHighlightThickness =Single.Parse(strArr[2]);
                     inkPicture1.BackColor = panel1.BackColor = Color.FromArgb(Int32.Parse(strArr[3]));
@@ -1793,7 +1792,7 @@ namespace SimpleNotesAndScreenshots
 
             savePath = filename;
             statusBar1.Panels[2].Text = Path.GetFileName(savePath)+".snt   ";
-            this.Text = "BIRD Notes And Screenshots: " + statusBar1.Panels[2].Text;
+            this.Text = appTitleText + ": " + statusBar1.Panels[2].Text;
 
             dirty = false;
             statusBar1.Panels[0].Text = holdStatus;
@@ -1824,7 +1823,7 @@ namespace SimpleNotesAndScreenshots
 
             if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
             {
-                String filename = openFileDialog1.FileName.ToString().Substring(0,openFileDialog1.FileName.Length-4);
+                String filename = openFileDialog1.FileName.Substring(0,openFileDialog1.FileName.Length-4);
                 doOpen(filename);
             }
 
@@ -1972,7 +1971,7 @@ namespace SimpleNotesAndScreenshots
                     savePath = saveFileDialog1.FileName.Substring(0,saveFileDialog1.FileName.Length-4);
                     statusBar1.Panels[2].Text = Path.GetFileName(savePath)+".snt   ";
                     doSave();
-                    this.Text = "BIRD Notes And Screenshots: " + statusBar1.Panels[2].Text;
+                    this.Text = appTitleText + ": " + statusBar1.Panels[2].Text;
                 }
                 else
                 {
@@ -2024,7 +2023,7 @@ namespace SimpleNotesAndScreenshots
                 statusBar1.Panels[2].Text = holdFileText;
             }
 
-            this.Text = "BIRD Notes And Screenshots: " + statusBar1.Panels[2].Text;
+            this.Text = appTitleText + ": " + statusBar1.Panels[2].Text;
         }
 
         private void menuFileSaveAsHTML_Click(object sender, System.EventArgs e)
@@ -2123,7 +2122,7 @@ namespace SimpleNotesAndScreenshots
 
         private void progressThreadMethod()
         {
-                int time = (int)Math.Ceiling((double)((double)(1000) / (double)(statusPart3.Maximum / (double)10)));
+                int time = (int)Math.Ceiling(1000 / (statusPart3.Maximum / (double)howLongToSearch));
                 for(int i = statusPart3.Minimum; i <= statusPart3.Maximum; i++) 
                 {
                     Thread.Sleep(time);
@@ -2193,7 +2192,7 @@ namespace SimpleNotesAndScreenshots
                 for (int i = 0; i < serverIPList.Count; i++)
                 {
                     server = (string)serverIPList[i];
-                    serverResponse = (String)Encoding.ASCII.GetString((byte [])serverPortDescriptionList[i]);
+                    serverResponse = Encoding.ASCII.GetString((byte [])serverPortDescriptionList[i]);
                     int commaIndex = serverResponse.IndexOf(",");
 
                     screenURL = "http://" + server + ":" + serverResponse.Substring(0, commaIndex);
@@ -2236,9 +2235,9 @@ namespace SimpleNotesAndScreenshots
             DialogResult result = manualServer.ShowDialog(this);
             if (result == DialogResult.OK)
             {
-                if (manualServer.userSetURL.Text.ToString() != "")
+                if (manualServer.userSetURL.Text != "")
                 {
-                    screenURL = manualServer.userSetURL.Text.ToString();
+                    screenURL = manualServer.userSetURL.Text;
                     statusBar1.Panels[0].Text = " Ready";
                 }
             }
@@ -2815,8 +2814,7 @@ namespace SimpleNotesAndScreenshots
         private void gotoButton_Click(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
         {
             pageJumpDialog = new Form7(this.currPage, this.lastPage);
-            System.Drawing.Point pt = new Point();
-            pt = this.Location;
+            System.Drawing.Point pt = this.Location;
             pt.X = pt.X + e.Button.Rectangle.X;
             pt.Y = pt.Y + e.Button.Rectangle.Y;
 
@@ -2979,7 +2977,7 @@ namespace SimpleNotesAndScreenshots
             this.BarrelButtonDepressed = false;
             for (int i = 0; i < c.Buttons.Count; i++)
             {
-                if (c.Buttons[i].Name.ToString().IndexOf("Barrel") != -1)
+                if (c.Buttons[i].Name.IndexOf("Barrel") != -1)
                 {
                     if (c.Buttons[i].State == CursorButtonState.Down)
                     {
