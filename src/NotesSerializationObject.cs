@@ -18,9 +18,9 @@ namespace SimpleNotesAndScreenshots
 		private ArrayList textArray;
 		
 		// needed to serialize across dlls
-		public override Type BindToType(string s1, string s2)
+		public override Type BindToType(string assemblyName, string typeName)
 		{
-			return System.Type.GetType(s2);
+			return System.Type.GetType(typeName);
 		}
 
 		public NotesSerializationObject()

@@ -23,12 +23,12 @@ namespace SimpleNotesAndScreenshots
 		private ArrayList inkNotesArray;
 
 		// needed to serialize across dlls; binds only the types that a notes file, of either format, holds
-		public override Type BindToType(string s1, string s2)
+		public override Type BindToType(string assemblyName, string typeName)
 		{
 			foreach (Type t in new Type[] { typeof(NotesSerializationObjectV2), typeof(NotesSerializationObject), typeof(ArrayList), typeof(Bitmap) })
-				if (t.FullName == s2)
+				if (t.FullName == typeName)
 					return t;
-			throw new SerializationException("Not in a notes file: " + s2);
+			throw new SerializationException("Not in a notes file: " + typeName);
 		}
 
 		public NotesSerializationObjectV2()
