@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SimpleNotesAndScreenshots.Tests
 {
-	// Document jobs of JOBS.md (3, 5, 6, 9, 13, 14, 16-19, 21, 22), each driven through Form1's menus, toolbar and dialogs
+	// File and Document menus, page turning and notes kept per page, each driven through Form1's menus, toolbar and dialogs
 	public class DocumentTests : IDisposable
 	{
 		const string App = "BIRD Notes And Screenshots";

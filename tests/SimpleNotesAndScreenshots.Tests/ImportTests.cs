@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SimpleNotesAndScreenshots.Tests
 {
-	// Job 7: File > Import PowerPoint, through the PowerPoint stand-in (LibreOffice and poppler)
+	// File > Import PowerPoint, through the PowerPoint stand-in (LibreOffice and poppler)
 	public class ImportTests : IDisposable
 	{
 		// two 4:3 slides (25.4 x 19.05 cm = 720 x 540 pt), quoted with ' here and with " when written (LibreOffice knows a flat

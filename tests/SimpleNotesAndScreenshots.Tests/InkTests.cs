@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SimpleNotesAndScreenshots.Tests
 {
-	// Ink jobs of JOBS.md (23, 24, 25, 28, and ink kept with its page), driven through Form1's menus, toolbar and inkPicture1's mouse
+	// Pen, highlighter, erasers, Hide Ink, the barrel button and ink kept with its page, driven through Form1's menus, toolbar and inkPicture1's mouse
 	public class InkTests : IDisposable
 	{
 		readonly Form1 form;

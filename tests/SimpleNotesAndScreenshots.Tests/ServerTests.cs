@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SimpleNotesAndScreenshots.Tests
 {
-	// Jobs 10, 12 and 15: finding the screenshot server stand-in by its beacon and taking screenshot pages from it
+	// Finding the screenshot server stand-in by its beacon and taking screenshot pages from it
 	public class ServerTests : IDisposable
 	{
 		readonly Form1 form;
